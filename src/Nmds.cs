@@ -33,9 +33,8 @@ namespace MdScale
         string ctfFilePath= assembly.Location;
         
         // Cuts the assembly's file name off its path, leaving the containing folder, which is
-        // passed to the runtime as the archive location. Assumes a backslash is present; with
-        // none, LastIndexOf returns -1 and Remove throws.
-        int lastDelimiter= ctfFilePath.LastIndexOf(@"\");
+        // passed to the runtime as the archive location. Cuts at the platform's directory separator.
+        int lastDelimiter= ctfFilePath.LastIndexOf(Path.DirectorySeparatorChar);
         
         ctfFilePath= ctfFilePath.Remove(lastDelimiter, (ctfFilePath.Length - lastDelimiter));
         
