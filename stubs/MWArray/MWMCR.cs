@@ -64,7 +64,7 @@ namespace MathWorks.MATLAB.NET.Utility
     /// The routines by name, each computing all its outputs from its inputs.
     /// </summary>
     private static readonly Dictionary<string, Func<MWArray[], MWArray[]>> routines=
-      new Dictionary<string, Func<MWArray[], MWArray[]>> 
+      new Dictionary<string, Func<MWArray[], MWArray[]>>
       {
         {"statset", Statset.Run},
         {"mdscale", Mdscale.Run},
