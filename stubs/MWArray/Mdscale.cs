@@ -88,7 +88,7 @@ namespace MathWorks.MATLAB.NET.Utility
             moved[second[k], c]-= pull;
           }
         }
-        step= Math.Sqrt(Enumerable.Range(0, n * p).Sum(e => Math.Pow(moved[e / p, e % p] - Y[e / p, e % p], 2)));
+        step= Math.Sqrt(moved.Cast<double>().Zip(Y.Cast<double>(), (y, yLast) => (y - yLast) * (y - yLast)).Sum());
         ySize= Math.Sqrt(moved.Cast<double>().Sum(y => y * y));
         Y= moved;
         lastStress= stress;
